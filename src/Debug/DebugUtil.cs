@@ -6,7 +6,7 @@ namespace PMod.Debug {
   /// Each call opens the file in append mode and closes it again, so the file is never held open
   /// between writes.
   /// </summary>
-  static class Logger {
+  static class DebugUtil {
     public static string DEBUG_LOG_PATH = "debug.log";
 
     public static void Log(string filePath, string str) {
@@ -16,14 +16,22 @@ namespace PMod.Debug {
     }
 
     public static void TempDebugLog(string line) => 
-      Logger.Log(
+      DebugUtil.Log(
         DEBUG_LOG_PATH,
         line + "\n"
       );
 
-    public static void DebugLog(string line) => Logger.Log(
+    public static void DebugLog(string line) => DebugUtil.Log(
         DEBUG_LOG_PATH,
         line + "\n"
+      );
+
+    /// <summary>
+    /// One line of the record's fields joined by tabs.
+    /// </summary>
+    public static void AppendRecord(string filePath, object[] record) => DebugUtil.Log(
+        filePath,
+        string.Join("\t", record) + "\n"
       );
 
     /// <summary>
