@@ -42,10 +42,10 @@ namespace PMod.Example {
         }
       }
       // Penalty of name-props record 1, then prop id 2 and field bytes 0x10..0x13 of control-prop 0.
-      WriteMemory(0x8A858 + 0x30 + 48 + 4, BitConverter.GetBytes(0.25F));
+      NativeSimulation.WriteMemory(0x8A858 + 0x30 + 48 + 4, BitConverter.GetBytes(0.25F));
       int controlProps = SimulationValues.CONTROL_PROPS_0XBD0.offset;
-      WriteMemory(controlProps + 2, BitConverter.GetBytes((short)2));
-      WriteMemory(controlProps + 0x10, new byte[]{ 0xCA, 0xFE, 0x00, 0x01 });
+      NativeSimulation.WriteMemory(controlProps + 2, BitConverter.GetBytes((short)2));
+      NativeSimulation.WriteMemory(controlProps + 0x10, new byte[]{ 0xCA, 0xFE, 0x00, 0x01 });
 
       PModMain.Init();
       var eventBus = SingletonMonoBehaviour<EventBus>.Instance;
@@ -100,8 +100,5 @@ namespace PMod.Example {
         ANIM_NAME = animNames,
         SIZE_ID = "S"
       };
-
-    static void WriteMemory(int offset, byte[] bytes) =>
-      NativeSimulation.WriteMemory(offset, bytes, bytes.Length);
   }
 }

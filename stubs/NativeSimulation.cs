@@ -15,5 +15,8 @@ public static class NativeSimulation {
   public static extern void SetPlacementData(int monoControlIndex, int field, int value);
 
   [DllImport(LIBRARY)]
-  public static extern void WriteMemory(int offset, byte[] bytes, int count);
+  private static extern void WriteMemory(int offset, byte[] bytes, int count);
+
+  public static void WriteMemory(int offset, byte[] bytes) =>
+    WriteMemory(offset, bytes, bytes.Length);
 }

@@ -58,8 +58,8 @@ namespace PMod.Tests {
     [Fact]
     public void PenaltiesComeFromByteFourOfEachRecord() {
       int record = 0x8A858 + 0x30 + 5 * 48;
-      Game.WriteMemory(record, BitConverter.GetBytes(9F));
-      Game.WriteMemory(record + 4, BitConverter.GetBytes(1.5F));
+      NativeSimulation.WriteMemory(record, BitConverter.GetBytes(9F));
+      NativeSimulation.WriteMemory(record + 4, BitConverter.GetBytes(1.5F));
       PModMain.Init();
 
       var rows = Game.Rows(
@@ -90,9 +90,9 @@ namespace PMod.Tests {
       gWork.monoName.list.Add(new MonoNameParam{ MONO_ID = "m0" });
       gWork.monoName.list.Add(new MonoNameParam{ MONO_ID = "m1" });
       int record3 = SimulationValues.CONTROL_PROPS_0XBD0.offset + 3 * 0xBD0;
-      Game.WriteMemory(record3 + 2, BitConverter.GetBytes((short)1));
-      Game.WriteMemory(record3 + 0x20, new byte[]{ 0x01, 0x02, 0xAB });
-      Game.WriteMemory(record3 + 0xBD0 + 2, BitConverter.GetBytes((short)9));
+      NativeSimulation.WriteMemory(record3 + 2, BitConverter.GetBytes((short)1));
+      NativeSimulation.WriteMemory(record3 + 0x20, new byte[]{ 0x01, 0x02, 0xAB });
+      NativeSimulation.WriteMemory(record3 + 0xBD0 + 2, BitConverter.GetBytes((short)9));
       PModMain.Init();
 
       var rows = Game.Rows(

@@ -6,13 +6,10 @@ using UnityEngine;
 
 namespace PMod.Tests {
   /// <summary>
-  /// The game's part in a test: its GlobalWork, its memory and the log files it reads back.
+  /// The game's part in a test: its GlobalWork, and the log files that a dump writes.
   /// </summary>
   static class Game {
     public static GlobalWork NewWork() => new GameObject("Game").AddComponent<GlobalWork>();
-
-    public static void WriteMemory(int offset, byte[] bytes) =>
-      NativeSimulation.WriteMemory(offset, bytes, bytes.Length);
 
     public static string[] Rows(string log, Action dump) {
       File.Delete(log);
