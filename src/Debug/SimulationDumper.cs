@@ -1,6 +1,5 @@
 using System;
 
-using size_t = System.UInt32;
 using PMod.Simulation;
 
 namespace PMod {
