@@ -19,7 +19,7 @@ namespace PMod.Debug {
     private const int STRUCT_WIDTH = 48;
     private SimulationValue name_props_0x30 = new SimulationValue{
       offset = 0x8A858 + 0x30,
-      bytes  = 1718 * 48
+      bytes  = MAX_PROP_IDX * STRUCT_WIDTH
     };
 
     public void LogPenalties() {
