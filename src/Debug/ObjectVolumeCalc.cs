@@ -26,7 +26,6 @@ namespace PMod.Debug {
       var buffer = simMemory.Read(name_props_0x30);
       for (int i = 0; i < MAX_PROP_IDX; i++) {
         int offset = i * STRUCT_WIDTH;
-        float waste = BitConverter.ToSingle(buffer, offset + 0x0);
         // Penalty float at byte 4 of each record.
         float penalty = BitConverter.ToSingle(buffer, offset + 0x4);
         LogPenalty(i, penalty);
