@@ -23,7 +23,7 @@ namespace PMod.Debug {
     /// Column order here has to match the value order in ObjectRecord.
     /// </summary>
     public string[] ObjectRecordFields() {
-      var mononameFields = new string[]{
+      return new string[]{
         "MONO_ID",
         "TEXT_ID1",
         "TEXT_ID2",
@@ -37,13 +37,12 @@ namespace PMod.Debug {
         "SIZE_ID",
         "ATTACH_PATCH"
       };
-      return mononameFields;
     }
 
     public string[] ObjectRecord(int idx) {
       var param = gWork.monoName.list[idx];
 
-      var mononameFields = new string[]{
+      return new string[]{
         param.MONO_ID,
         param.TEXT_ID1,
         param.TEXT_ID2,
@@ -52,13 +51,11 @@ namespace PMod.Debug {
         param.SPOT_ID,
         param.RARE.ToString(),
         param.UNIT_ID,
-        string.Join(",", gWork.monoName.list[idx].ANIM_NAME),
+        string.Join(",", param.ANIM_NAME),
         param.IGNORE_HOLE.ToString(),
         param.SIZE_ID,
         param.ATTACH_PATCH.ToString()
       };
-
-      return mononameFields;
     }
   }
 }
