@@ -171,8 +171,7 @@ namespace PMod.Debug {
       values[DEBUG_VALUE.VOLUME]  = gWork.katamariVolume[0];
       values[DEBUG_VALUE.POSITION] = gWork.katamariPosition;
       // Native GetSpeed writes the three components straight into the struct's fields.
-      Vector3 velocity;
-      velocity = default(Vector3);
+      var velocity = default(Vector3);
       PMod.Simulation.SimulationNativeMethods.GetSpeed(
         0,
         out velocity.x,
