@@ -70,15 +70,14 @@ namespace PMod.Debug {
 
     private float SpeedTowardsTarget(
       Vector3 target,
-      KatamariState start,
-      KatamariState end
+      KatamariState newer,
+      KatamariState older
     ) {
-      bool nullInput = start == null || end == null;
-      if (nullInput) return 0;
+      if (newer == null || older == null) return 0;
       // Time is in katamariControlFrames here, while purging uses igtFrames.
-      int timeDuration = end.time.katamariControlFrames - start.time.katamariControlFrames;
-      float distance1 = (target - start.position).magnitude;
-      float distance2 = (target - end.position).magnitude;
+      int timeDuration = older.time.katamariControlFrames - newer.time.katamariControlFrames;
+      float distance1 = (target - newer.position).magnitude;
+      float distance2 = (target - older.position).magnitude;
       // Distance from 10 down to 7 over 3 frames gives 1 unit per frame.
       return (distance1 - distance2) / timeDuration;
     }
